@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+
+
+namespace ObdeRen.GrammarChecker
+{
+    /// <summary>
+    /// Wrapper for metrics returned from AtD
+    /// </summary>
+    public class GrammarErrorSummary
+    {
+        // these fields can only be retrieved and not set by the user
+        public int SpellingErrorCount { get; private set; }
+        public int GrammarErrorCount { get; private set; }
+        public int StyleErrorCount { get; private set; }
+        public int WordCount { get; private set; }
+        public int SentenceCount { get; private set; }
+        public string ErrorResponse { get; private set; }
+        public int GrammarScore { get; set; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GrammarErrorSummary" /> class.
+        /// </summary>
+        /// <param name="parse">The statement to be parsed.</param>
+        public GrammarErrorSummary(string parse)
+        {
+            var xDoc = XElement.Parse(parse);
+
+            var grammarEx = xDoc.Elements().Where(allMetrics => allMetrics.Name == "metric")
+                        .Select(allMetrics =>
+                                new
+                                    {
+                                        Value = Convert.ToInt32(allMetrics.Element("value").Value),
+                                        Type = allMetrics.Element("type").Value,
+                                        Key = allMetrics.Element("key").Value
+                                    });
+
+            foreach (var error in grammarEx)
+            {
+                if (error.Key == "sentences")
+                    SentenceCount = Convert.ToInt32(error.Value);
+                else if (error.Key == "words")
+                    WordCount = Convert.ToInt32(error.Value);
+                else if (error.Type == "style")
+                    StyleErrorCount += Convert.ToInt32(error.Value);
+                else if (error.Type == "spell")
+                    SpellingErrorCount += Convert.ToInt32(error.Value);
+                else if (error.Type == "grammar")
+                    GrammarErrorCount += Convert.ToInt32(error.Value);
+            }
+            ErrorResponse = parse;
+
+        }
+    }
+
+}
