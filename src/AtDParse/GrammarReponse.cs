@@ -57,7 +57,7 @@ namespace ObdeRen.GrammarChecker
         public GrammarErrorContainer(string parse, string verbose)
         {
             // create XDocument from source string
-            var xDoc = XElement.Parse(parse);
+            var xDoc = XElement.Parse(verbose ?? parse);
 
             // parse the XDocument and return a 'flat' table
             var grammarEx = xDoc.Elements().Where(cust => cust.Name == "error")

@@ -60,5 +60,21 @@ namespace ObdeRen.GrammarChecker.Tests
 
             Assert.Equal(grade, Evaluator.EvaluateFromScore(text).GrammarScore);
         }
+
+        [Fact]
+        public void EvaluateListsTheErrorsFound()
+        {
+            GrammarErrorContainer evaluation = Evaluator.Evaluate(textWithErrors);
+
+            Assert.Equal(50, evaluation.GrammarScore);
+            Assert.Equal(
+                new[] { (ErrorType.Spelling, ErrorSubType.Spelling), (ErrorType.Grammar, ErrorSubType.PassiveVoice), (ErrorType.Grammar, ErrorSubType.Unknown) },
+                evaluation.GrammarError.Select(error => (error.GrammarErrorType, error.GrammarErrorSubType)));
+
+            GrammarErrorContainer clean = Evaluator.Evaluate("The cat chased the dog.");
+
+            Assert.Null(clean.GrammarError);
+            Assert.Equal(100, clean.GrammarScore);
+        }
     }
 }
