@@ -39,11 +39,12 @@ namespace ObdeRen.GrammarChecker
         /// Grade the passed in statement and return the results.
         /// </summary>
         /// <param name="statement">The statement.</param>
-        public static void GradeEvaluation(string statement)
+        /// <returns>container object with the grammar score</returns>
+        public static GrammarErrorContainer GradeEvaluation(string statement)
         {
             var resultString = AtDProxy.AtDScoreParse(statement);
 
-            ExtractDataFromParse(resultString, null);
+            return ExtractDataFromParse(resultString, null);
         }
 
         /// <summary>

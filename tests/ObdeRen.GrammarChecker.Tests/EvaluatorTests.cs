@@ -76,5 +76,15 @@ namespace ObdeRen.GrammarChecker.Tests
             Assert.Null(clean.GrammarError);
             Assert.Equal(100, clean.GrammarScore);
         }
+
+        [Fact]
+        public void GradeEvaluationReturnsTheGrade()
+        {
+            GrammarErrorContainer evaluation = Evaluator.GradeEvaluation(textWithErrors);
+
+            Assert.Equal(50, evaluation.GrammarScore);
+            Assert.StartsWith("<scores>", evaluation.ErrorResponse);
+            Assert.Null(evaluation.VerboseErrorResponse);
+        }
     }
 }
