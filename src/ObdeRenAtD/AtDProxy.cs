@@ -26,7 +26,7 @@ namespace ObdeRen.GrammarChecker
         {
             proxyLocation = "http://127.0.0.1:1049";
             
-            proxyLocation = ConfigurationManager.AppSettings["AtDProxyUrl"];
+            proxyLocation = ConfigurationManager.AppSettings["AtDProxyUrl"] ?? proxyLocation;
         }
 
         /// <summary>
