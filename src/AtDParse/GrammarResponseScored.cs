@@ -39,15 +39,15 @@ namespace ObdeRen.GrammarChecker
             foreach (var error in grammarEx)
             {
                 if (error.Key == "sentences")
-                    SentenceCount = Convert.ToInt32(error.Value);
+                    SentenceCount = error.Value;
                 else if (error.Key == "words")
-                    WordCount = Convert.ToInt32(error.Value);
+                    WordCount = error.Value;
                 else if (error.Type == "style")
-                    StyleErrorCount += Convert.ToInt32(error.Value);
+                    StyleErrorCount += error.Value;
                 else if (error.Type == "spell")
-                    SpellingErrorCount += Convert.ToInt32(error.Value);
+                    SpellingErrorCount += error.Value;
                 else if (error.Type == "grammar")
-                    GrammarErrorCount += Convert.ToInt32(error.Value);
+                    GrammarErrorCount += error.Value;
             }
             ErrorResponse = parse;
 
