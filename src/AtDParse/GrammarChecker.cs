@@ -82,12 +82,12 @@ namespace ObdeRen.GrammarChecker
         private static int GetScore(string data)
         {
             // get document metric information from the passed in xml string.
-            var grammarEx = XElement.Parse(data).Elements().Where(allMetrics => allMetrics.Name == "metric")
-                       .Select(allMetrics => new
+            var metrics = XElement.Parse(data).Elements().Where(metric => metric.Name == "metric")
+                       .Select(metric => new
                        {
-                           Value = Convert.ToInt32(allMetrics.Element("value").Value),
-                           Type = allMetrics.Element("type").Value,
-                           Key = allMetrics.Element("key").Value
+                           Value = Convert.ToInt32(metric.Element("value").Value),
+                           Type = metric.Element("type").Value,
+                           Key = metric.Element("key").Value
                        });
 
             // initialize metrics
@@ -98,7 +98,7 @@ namespace ObdeRen.GrammarChecker
             int styleErrorCount = 0;
 
             // parse metrics and set values.
-            foreach (var error in grammarEx)
+            foreach (var error in metrics)
             {
                 if (error.Key == "sentences")
                     sentences = error.Value;

@@ -60,19 +60,19 @@ namespace ObdeRen.GrammarChecker
             var xDoc = XElement.Parse(verbose ?? parse);
 
             // parse the XDocument and return a 'flat' table
-            var grammarEx = xDoc.Elements().Where(cust => cust.Name == "error")
-                        .Select(cust =>
+            var errors = xDoc.Elements().Where(error => error.Name == "error")
+                        .Select(error =>
                             new
                             {
-                                TypeName = cust.Element("type").Value,
-                                Description = cust.Element("description").Value
+                                TypeName = error.Element("type").Value,
+                                Description = error.Element("description").Value
                             });
 
             // empty errors can exist, the error list is only built when there are errors.
-            if (grammarEx.Count() > 0)
+            if (errors.Count() > 0)
             {
                 grammarError = new List<GrammarError>();
-                foreach (var error in grammarEx)
+                foreach (var error in errors)
                 {
                     grammarError.Add(new GrammarError(error.TypeName, error.Description));            
                 }

@@ -27,16 +27,16 @@ namespace ObdeRen.GrammarChecker
         {
             var xDoc = XElement.Parse(parse);
 
-            var grammarEx = xDoc.Elements().Where(allMetrics => allMetrics.Name == "metric")
-                        .Select(allMetrics =>
+            var metrics = xDoc.Elements().Where(metric => metric.Name == "metric")
+                        .Select(metric =>
                                 new
                                     {
-                                        Value = Convert.ToInt32(allMetrics.Element("value").Value),
-                                        Type = allMetrics.Element("type").Value,
-                                        Key = allMetrics.Element("key").Value
+                                        Value = Convert.ToInt32(metric.Element("value").Value),
+                                        Type = metric.Element("type").Value,
+                                        Key = metric.Element("key").Value
                                     });
 
-            foreach (var error in grammarEx)
+            foreach (var error in metrics)
             {
                 if (error.Key == "sentences")
                     SentenceCount = error.Value;
