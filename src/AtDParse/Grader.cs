@@ -88,9 +88,7 @@ namespace ObdeRen.GrammarChecker
                 (spellingErrorCount) + (grammarErrorCount) + styleErrorCount;
 
             double grade = Math.Max(spellingRate + grammarRate + styleRate, 0);
-            int actualGrade = GetGrade(weightedErrorCount, words, errorMean, errorStandardDeviation);
-
-            return actualGrade;
+            return GetGrade(weightedErrorCount, words, errorMean, errorStandardDeviation);
         }
 
         /// <summary>

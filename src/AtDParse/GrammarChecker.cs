@@ -55,12 +55,10 @@ namespace ObdeRen.GrammarChecker
         /// <returns>container object with parsed information</returns>
         private static GrammarErrorContainer ExtractDataFromParse(string parse, string verbose)
         {
-            var evaluation = new GrammarErrorContainer(parse, verbose)
+            return new GrammarErrorContainer(parse, verbose)
             {
                 GrammarScore = GetScore(parse),
             };
-
-            return evaluation;
         }
         /// <summary>
         /// Extracts the score data from parse.
@@ -113,8 +111,7 @@ namespace ObdeRen.GrammarChecker
             }
 
             // run the grade and return score
-            var score = Grader.RunGrade(words, sentences, spellingErrorCount, grammarErrorCount, styleErrorCount);
-            return score;
+            return Grader.RunGrade(words, sentences, spellingErrorCount, grammarErrorCount, styleErrorCount);
         }
     }
 }
