@@ -38,7 +38,7 @@ namespace ObdeRen.GrammarChecker
         private static string AtDParse(string statement, string callAction)
         {
 
-            string uri = string.Format("{0}/{1}", proxyLocation, callAction, statement);
+            string uri = string.Format("{0}/{1}", proxyLocation, callAction);
             HttpWebRequest request = BuildAtdRequest(uri, statement);
 
             string resultString;
@@ -75,10 +75,7 @@ namespace ObdeRen.GrammarChecker
         /// <returns></returns>
         internal static string AtDDataParse(string statement)
         {
-            var resultString = AtDParse(statement, "checkDocument");
-
-
-            return resultString;
+            return AtDParse(statement, "checkDocument");
         }
 
         /// <summary>
